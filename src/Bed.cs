@@ -40,6 +40,7 @@ public class Bed : DetectableObject2D
         
         manager.pasarTiempo(360);
         controler.GuardarDatos();
+        manager.getcontiniu();
         activarMenu();
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }

@@ -229,7 +229,7 @@ public class MenuEdicion : MonoBehaviour
         if (jugador != null && maceta != null)
         {
             Vector3 posicionMaceta = jugador.transform.position + direccion;
-            Instantiate(maceta, posicionMaceta, Quaternion.identity);
+            GameManager.instance.macetas.Add(Instantiate(maceta, posicionMaceta, Quaternion.identity).GetComponent<Macetas>());
         }
         else
         {
