@@ -304,7 +304,9 @@ public class JobTests
     {
         using var game = new Game();
         game.ToLevel();
-        game.Run("hold D\nwait 0.8\nrelease D");
+        game.Run("hold D\nwait 1.2\nrelease D");
+        Assert.StartsWith("inactive", game.Show("ArbolColectible.LetraE"));
+        game.Run("hold A\nwait 0.4\nrelease A");
         Assert.StartsWith("active", game.Show("ArbolColectible.LetraE"));
         game.Run("press E\nwait 0.1");
         Assert.Null(Game.Find<ArbolColectible>());
