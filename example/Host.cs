@@ -105,13 +105,13 @@ public class Host
 
     static object Get(MemberInfo m, object target) => m is FieldInfo f ? f.GetValue(target) : ((PropertyInfo)m).GetValue(target);
 
-    /// <summary>Calls a public method on the first active object of a type, as a UI button does.</summary>
+    /// <summary>Calls a method on the first active object of a type, as a UI button does.</summary>
     void Click(string what, string arg)
     {
         var parts = what.Split('.');
         var type = TypeNamed(parts[0]);
         var target = First(type) ?? throw new ArgumentException("no active " + parts[0]);
-        var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => m.Name == parts[1])
+        var method = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(m => m.Name == parts[1])
             ?? throw new ArgumentException($"no method {parts[1]} in {parts[0]}");
         var ps = method.GetParameters();
         var args = ps.Length == 0 ? null : new[] { Convert.ChangeType(arg, ps[0].ParameterType, CultureInfo.InvariantCulture) };

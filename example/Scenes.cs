@@ -52,6 +52,13 @@ public static class Scenes
     static void Wire(object target, string field, object value) =>
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 
+    /// <summary>The look sprites, named after their lists: 3 skins, 3 eyes, 3 clothes, 4 colours for each hair length.</summary>
+    static void Looks(object target)
+    {
+        foreach (var (list, count) in new[] { ("sppiel", 3), ("spojos", 3), ("spropa", 3), ("sppelolargo", 4), ("sppelomedio", 4), ("sppelocorto", 4) })
+            Wire(target, list, Sprites(list.Substring(2), count));
+    }
+
     static void Title()
     {
         Add<GameManager>(Obj("GameManager"));
@@ -75,12 +82,7 @@ public static class Scenes
         menu.impelomedio = Add<Image>("PreviewMidHair");
         menu.impelocorto = Add<Image>("PreviewShortHair");
         menu.impestañas = Add<Image>("PreviewLashes");
-        menu.sppiel = Sprites("skin", 3);
-        menu.spojos = Sprites("eyes", 3);
-        menu.spropa = Sprites("clothes", 3);
-        menu.sppelolargo = Sprites("longhair", 4);
-        menu.sppelomedio = Sprites("midhair", 4);
-        menu.sppelocorto = Sprites("shorthair", 4);
+        Looks(menu);
         Add<MenuInicio>(Obj("MenuInicio"));
     }
 
@@ -108,12 +110,7 @@ public static class Scenes
         skin.player = jugador;
         (skin.impiel, skin.imropa, skin.imojos, skin.impelocorto, skin.impelomedio, skin.impelolargo, skin.impestañas) =
             (parts[0].gameObject, parts[1].gameObject, parts[2].gameObject, parts[3].gameObject, parts[4].gameObject, parts[5].gameObject, parts[6].gameObject);
-        skin.sppiel = Sprites("skin", 3);
-        skin.spojos = Sprites("eyes", 3);
-        skin.spropa = Sprites("clothes", 3);
-        skin.sppelolargo = Sprites("longhair", 4);
-        skin.sppelomedio = Sprites("midhair", 4);
-        skin.sppelocorto = Sprites("shorthair", 4);
+        Looks(skin);
 
         var datos = Add<ControladorDatosJuego>(Obj("ControladorDatosJuego"));
         var bedObject = Obj("Bed", -3, 0);

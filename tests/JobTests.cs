@@ -54,9 +54,9 @@ public class JobTests
         using var game = new Game();
         game.Run("click MenuInicio.Play\nwait 0.1\nclick MobimientoEsenas.escenaPerzonalizacion\nwait 0.1");
         game.Run("set MenuPersonalizacion.inputField Ana\nset MenuPersonalizacion.eyes 2\nset MenuPersonalizacion.skin 1\nset MenuPersonalizacion.hairColor 3\nclick MenuPersonalizacion.peloskin 2\nclick MenuPersonalizacion.ropaskin 1\nwait 0.1");
-        Assert.Contains("sprite eyes2", game.Show("MenuPersonalizacion.imojos"));
-        Assert.Contains("sprite skin1", game.Show("MenuPersonalizacion.impiel"));
-        Assert.Contains("sprite shorthair3", game.Show("MenuPersonalizacion.impelocorto"));
+        Assert.Contains("sprite ojos2", game.Show("MenuPersonalizacion.imojos"));
+        Assert.Contains("sprite piel1", game.Show("MenuPersonalizacion.impiel"));
+        Assert.Contains("sprite pelocorto3", game.Show("MenuPersonalizacion.impelocorto"));
         Assert.StartsWith("inactive", game.Show("MenuPersonalizacion.impelolargo"));
         var gm = GameManager.instance;
         Assert.Equal(("Ana", 2, 1, 3, 2, 1, false), (gm.nombre, gm.ojos, gm.piel, gm.colorpelo, gm.tipopelo, gm.ropa, gm.pestañas));
@@ -74,7 +74,7 @@ public class JobTests
         Assert.Equal(-5, player.transform.localScale.x);
         Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=2", game.Show("Jugador.eyes"));
         Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=2", game.Show("Jugador.midhair"));
-        Assert.Equal("sprite midhair2", game.Show("Skinchanger.impelomedio").Split(") ")[1]);
+        Assert.Equal("sprite pelomedio2", game.Show("Skinchanger.impelomedio").Split(") ")[1]);
         Assert.Equal(new Vector3(0.056f, 0.094f, -0.16f), Game.Find<Skinchanger>().imojos.transform.localPosition);
         game.Run("release A\nhold W\nwait 0.1");
         Assert.StartsWith("inactive", game.Show("Skinchanger.imojos"));

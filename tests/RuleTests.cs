@@ -179,7 +179,7 @@ public class RuleTests
         game.ToLevel();
         game.Run("hold D\nwait 3.2\nrelease D");
         for (int i = 0; i < 4; i++) game.Run("press Mouse0\nwait 0.1");
-        Assert.Equal(1, Object.FindObjectsOfType<Enemy>().Length);
+        Assert.Single(Object.FindObjectsOfType<Enemy>());
         var drop = Game.Find<DeteccionObjetos2DPlataformero>();
         Assert.Equal((4, 18f), (drop.type, drop.transform.position.x));
         Game.Find<PlayerplatformLvl>().vida = 0;

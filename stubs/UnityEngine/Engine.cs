@@ -317,7 +317,6 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = EngineHost.Frame;
-        public static float time => (float)now;
     }
 
     public enum KeyCode
@@ -385,7 +384,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
         public void Invoke(T0 arg)
         {
             foreach (var l in listeners.ToList())
@@ -410,7 +408,6 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void LoadScene(int sceneBuildIndex) => EngineHost.RequestLoad(sceneBuildIndex);
-        public static void LoadScene(string sceneName) => EngineHost.RequestLoad(sceneName);
         public static Scene GetActiveScene() => active;
 
         internal static void Clear() => sceneLoaded = null;

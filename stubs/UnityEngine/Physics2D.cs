@@ -59,14 +59,12 @@ namespace UnityEngine
         public Collider2D collider;
         public Vector2 point;
         public float distance;
-        public Transform transform => collider?.transform;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     public class Collision2D
     {
         public Collider2D collider, otherCollider;
-        public GameObject gameObject => collider.gameObject;
     }
 
     public static class Physics2D
