@@ -254,7 +254,7 @@ public static class Scenes
         Add<MenuPausa>(Obj("MenuPausa")).menupausa = Panel("PausePanel");
         var camera = Add<movcamara>(Obj("Camera", 0, 0));
         camera.player = player.transform;
-        camera.offset = new Vector3(0, 1, -4);
+        camera.offset = new Vector3(0, 1, 0);
     }
 
     static void End()

@@ -18,11 +18,11 @@ public sealed class Game : IDisposable
 
     readonly StringWriter output = new StringWriter();
     public readonly Host Host;
-    public readonly string Folder = Directory.CreateTempSubdirectory("juego").FullName;
+    public readonly string Folder;
 
     public Game(string folder = null)
     {
-        Folder = folder ?? Folder;
+        Folder = folder ?? Directory.CreateTempSubdirectory("juego").FullName;
         Application.dataPath = Folder;
         UnityEngine.Random.InitState(3);
         Host = new Host(output);

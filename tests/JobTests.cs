@@ -160,6 +160,7 @@ public class JobTests
         Assert.Equal("Hello.", game.Show("FlowieDialogues.textoDialogo"));
         for (int i = 0; i < 10; i++) game.Run("press Space");
         Assert.Equal("If you need me to repeat it, I'm here.", game.Show("FlowieDialogues.textoDialogo"));
+        Assert.StartsWith("active", game.Show("FlowieDialogues.menuUI"));
         game.Run("press Space");
         Assert.StartsWith("inactive", game.Show("FlowieDialogues.menuUI"));
         Assert.Equal(1, Time.timeScale);

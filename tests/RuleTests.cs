@@ -1,6 +1,6 @@
 // The rules, branches and error paths that the jobs rest on, related cases grouped.
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -39,10 +39,14 @@ public class RuleTests
         game.Run(Game.ToHouse + "\n" + Game.ToMap + "\nclick MapaMenu.goBuildings");
         EngineHost.Step();
         var generacion = Game.Find<ControladorGeneracion>();
-        typeof(ControladorGeneracion).GetField("probabilidadesPorTipo", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(generacion, new List<int> { 0, 0, 0, 0, 0, 0, 100, 0, 0 });
+        const BindingFlags hidden = BindingFlags.Instance | BindingFlags.NonPublic;
+        typeof(ControladorGeneracion).GetField("probabilidadesPorTipo", hidden).SetValue(generacion, new List<int> { 0, 30, 0, 70, 0, 0, 0, 0, 0 });
         game.Run("wait 0.02");
-        Assert.All(Object.FindObjectsOfType<DeteccionObjetos2DPlataformero>(), s => Assert.Equal(6, s.type));
+        Assert.All(Object.FindObjectsOfType<DeteccionObjetos2DPlataformero>(), s => Assert.Contains(s.type, new[] { 1, 3 }));
+        var draw = typeof(ControladorGeneracion).GetMethod("ObtenerTipoPorProbabilidad", hidden);
+        var types = Enumerable.Range(0, 2000).Select(_ => (int)draw.Invoke(generacion, null)).ToList();
+        Assert.All(types, t => Assert.Contains(t, new[] { 1, 3 }));
+        Assert.InRange(types.Count(t => t == 1), 500, 700);
     }
 
     [Fact]
