@@ -336,7 +336,7 @@ namespace UnityEngine
             up = new HashSet<KeyCode>(before.Except(held));
             before = new HashSet<KeyCode>(held);
         }
-        public static bool GetKey(KeyCode key) => held.Contains(key);
+        static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);

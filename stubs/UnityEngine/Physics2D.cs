@@ -57,7 +57,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -103,7 +102,7 @@ namespace UnityEngine
                 Axis(origin.x, d.x, min.x, max.x);
                 Axis(origin.y, d.y, min.y, max.y);
                 if (miss || enter > exit || enter > distance || enter >= best.distance) continue;
-                best = new RaycastHit2D { collider = c, distance = enter, point = origin + d * enter };
+                best = new RaycastHit2D { collider = c, distance = enter };
             }
             return best.collider == null ? default : best;
         }
