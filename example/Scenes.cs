@@ -117,7 +117,6 @@ public static class Scenes
         Box(bedObject, 1, 1);
         var bed = Add<Bed>(bedObject);
         bed.menuBed = Panel("BedPanel");
-        Text("BedText", bed.menuBed).text = "Sleep?";
         var flowerObject = Obj("Flowie", 0, 3);
         Box(flowerObject, 1, 1);
         var flowie = Add<FlowieDialogues>(flowerObject);
@@ -161,8 +160,8 @@ public static class Scenes
         Add<SpriteRenderer>(pot);
         Box(pot, 1, 1);
         var skinPlanta = Add<SkinPlanta>(pot);
-        skinPlanta.spritesMacetaPlantada = Sprites("potPlantedWet", 2);
-        skinPlanta.spritesMacetaSinPlanta = Sprites("potEmptyWet", 2);
+        skinPlanta.spritesMacetaPlantada = new[] { new Sprite("potPlantedWet"), new Sprite("potPlantedDry") };
+        skinPlanta.spritesMacetaSinPlanta = new[] { new Sprite("potEmptyWet"), new Sprite("potEmptyDry") };
         skinPlanta.typesPlants = Enumerable.Range(0, 10).Select(i =>
         {
             var plant = Obj("Plant" + i, 0, 0.5f, pot, false);

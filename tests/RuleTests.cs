@@ -59,7 +59,7 @@ public class RuleTests
         gm.pasarTiempo(3600);
         game.Run("wait 0.02");
         Assert.Equal((2, false), (pot.weettime, pot.weet));
-        Assert.Equal("potPlantedWet1", pot.GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("potPlantedDry", pot.GetComponent<SpriteRenderer>().sprite.name);
         game.Run("press E\nclick MenuPlantasInteraccion.mojar");
         Assert.Equal((3, true), (pot.weettime, pot.weet));
         for (int hour = 0; hour < 2; hour++) { gm.pasarTiempo(3600); game.Run("wait 0.02"); }

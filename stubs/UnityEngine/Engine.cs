@@ -57,7 +57,7 @@ namespace UnityEngine
             if (!builders.TryGetValue(scene, out var build)) { Debug.LogError($"Scene '{scene}' couldn't be loaded because it has not been added to the build settings"); return; }
             SceneStarting?.Invoke(scene);
             foreach (var g in objects.Where(g => g.transform.parent == null && !g.kept).ToList()) DestroyNow(g);
-            SceneManager.active = new Scene { buildIndex = scene is int i ? i : -1, name = scene.ToString() };
+            SceneManager.active = new Scene { buildIndex = scene is int i ? i : -1 };
             int first = objects.Count;
             building = true;
             try { build(); } finally { building = false; }
@@ -112,7 +112,7 @@ namespace UnityEngine
 
         static void StartNew()
         {
-            foreach (var m in Live<MonoBehaviour>().Where(m => m.awakened && !m.started && m.enabled))
+            foreach (var m in Live<MonoBehaviour>().Where(m => m.awakened && !m.started))
             {
                 m.started = true;
                 Send(m, "Start");
@@ -122,7 +122,7 @@ namespace UnityEngine
         static void Broadcast(string message)
         {
             foreach (var m in Live<MonoBehaviour>().ToList())
-                if (m.started && m.enabled && !m.destroyed && m.gameObject.activeInHierarchy) Send(m, message);
+                if (m.started && !m.destroyed && m.gameObject.activeInHierarchy) Send(m, message);
         }
 
         static void Awake(MonoBehaviour m)
@@ -321,8 +321,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Space, Return, Escape, Tab, Backspace, KeypadEnter, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0, Mouse1, Mouse2
+        A, D, E, Q, S, W, Space, Return, Escape, KeypadEnter, LeftArrow, RightArrow, UpArrow, DownArrow, Mouse0
     }
 
     public static class Input
@@ -397,10 +396,9 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
-        public string name { get; internal set; }
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {

@@ -22,7 +22,6 @@ namespace UnityEngine
         public void SetInteger(string name, int value) => parameters[name] = value;
         public void SetBool(string name, bool value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) ? (float)v : 0;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) ? (int)v : 0;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
         internal override void AfterClone() => parameters = new Dictionary<string, object>(parameters);
         public override string ToString() =>

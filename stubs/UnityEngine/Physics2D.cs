@@ -12,7 +12,7 @@ namespace UnityEngine
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
     }
 
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Collider2D : Behaviour
     {
@@ -49,9 +49,8 @@ namespace UnityEngine
     {
         public Vector2 linearVelocity;
         public float gravityScale = 1;
-        public float mass = 1;
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) =>
-            linearVelocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.fixedDeltaTime / mass;
+        /// <summary>An impulse on a body of mass 1: the velocity changes by the force.</summary>
+        public void AddForce(Vector2 force, ForceMode2D mode) => linearVelocity += force;
     }
 
     public struct RaycastHit2D
@@ -63,7 +62,7 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collider2D collider, otherCollider;
+        public Collider2D collider;
     }
 
     public static class Physics2D
@@ -72,7 +71,7 @@ namespace UnityEngine
         public static float gravity = -9.81f;
         internal static HashSet<(Collider2D, Collider2D)> triggers = new HashSet<(Collider2D, Collider2D)>();
 
-        static List<Collider2D> Colliders() => EngineHost.Live<Collider2D>().Where(c => c.enabled).ToList();
+        static List<Collider2D> Colliders() => EngineHost.Live<Collider2D>().ToList();
 
         static (float x, float y) Overlap(Collider2D a, Collider2D b)
         {
@@ -157,8 +156,8 @@ namespace UnityEngine
                     }
                     else if (x > -0.01f && y > -0.01f)
                     {
-                        Send(a, "OnCollisionStay2D", new Collision2D { collider = b, otherCollider = a });
-                        Send(b, "OnCollisionStay2D", new Collision2D { collider = a, otherCollider = b });
+                        Send(a, "OnCollisionStay2D", new Collision2D { collider = b });
+                        Send(b, "OnCollisionStay2D", new Collision2D { collider = a });
                     }
                 }
             foreach (var (a, b) in triggers.Where(p => !touching.Contains(p)).ToList()) Both(a, b, "OnTriggerExit2D");
@@ -171,7 +170,7 @@ namespace UnityEngine
         {
             if (target == null || !target.gameObject.activeInHierarchy) return;
             foreach (var m in target.gameObject.components.OfType<MonoBehaviour>().ToList())
-                if (m.awakened && m.enabled && !m.destroyed) EngineHost.Send(m, message, arg);
+                if (m.awakened && !m.destroyed) EngineHost.Send(m, message, arg);
         }
     }
 }
