@@ -37,7 +37,7 @@ public class Enemy : MonoBehaviour
         yield return new WaitForSeconds(1f);
         rb = GetComponent<Rigidbody2D>();
         ply = FindAnyObjectByType<PlayerplatformLvl>();
-        at = FindAnyObjectByType<AtackOfEnemy>();
+        at = GetComponentInChildren<AtackOfEnemy>();
         at.ply = ply;
     }
    

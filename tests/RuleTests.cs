@@ -189,4 +189,29 @@ public class RuleTests
         Game.Find<PlayerplatformLvl>().vida = 0;
         Assert.Contains("scene 8", game.Run("wait 0.1"));
     }
+
+    [Fact]
+    public void EachEnemyAttacksThroughItsOwnArea()
+    {
+        using var game = new Game();
+        game.ToLevel();
+        for (int i = 0; i < 30 && Object.FindObjectsOfType<Enemy>().Length < 2; i++)
+            game.Run("click MenuPausa.regresar\nwait 0.1\nclick MapaMenu.goBuildings\nwait 0.1");
+        var enemies = Object.FindObjectsOfType<Enemy>();
+        Enemy first = enemies.Single(e => e.transform.position.x == 18), last = enemies.Single(e => e != first);
+        game.Run("hold D\nwait 3.4\nrelease D");
+        for (int i = 0; i < 10 && first; i++) game.Run("press Mouse0\nwait 0.3\nhold D\nwait 0.3\nrelease D");
+        Assert.False(first);
+        game.Run("hold A\nwait 1.2\nrelease A\nwait 3.1");
+        Assert.Equal(last.transform, last.at.transform.parent);
+        Assert.False(last.at.gameObject.activeSelf);
+        var player = Game.Find<PlayerplatformLvl>();
+        int life = player.vida;
+        game.Run("hold D");
+        for (int i = 0; i < 200 && !last.at.gameObject.activeSelf; i++) game.Run("wait 0.02");
+        for (int i = 0; i < 200 && player.vida == life; i++) game.Run("wait 0.02");
+        game.Run("release D");
+        Assert.True(last.at.gameObject.activeSelf);
+        Assert.Equal(life - 10, player.vida);
+    }
 }
