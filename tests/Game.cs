@@ -8,7 +8,10 @@ using Xunit;
 
 public sealed class Game : IDisposable
 {
-    public const string ToHouse = "click MenuInicio.Play\nwait 0.1\nclick MobimientoEsenas.escenaPerzonalizacion\nwait 0.1\nclick MenuPersonalizacion.pasaralJuego\nwait 0.2";
+    public const string ToCreator = "click MenuInicio.Play\nwait 0.1\nclick MobimientoEsenas.escenaPerzonalizacion\nwait 0.1";
+    public const string Ana = "set MenuPersonalizacion.inputField Ana\nset MenuPersonalizacion.eyes 2\nset MenuPersonalizacion.skin 1\nset MenuPersonalizacion.hairColor 3\nclick MenuPersonalizacion.peloskin 2\nclick MenuPersonalizacion.ropaskin 1";
+    public const string ToHouse = ToCreator + "\nclick MenuPersonalizacion.pasaralJuego\nwait 0.2";
+    public const string ToHouseAsAna = ToCreator + "\n" + Ana + "\nclick MenuPersonalizacion.pasaralJuego\nwait 0.2";
     public const string PlacePotRight = "press Q\npress D\npress Return\nwait 0.1";
     public const string OpenPot = "hold D\nwait 0.5\nrelease D\npress E";
     public const string Plant = "click MenuPlantasInteraccion.OpcionSeleccionada {0}\nclick MenuPlantasInteraccion.plantar";

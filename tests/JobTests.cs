@@ -13,6 +13,9 @@ public class JobTests
     public void J1_NewGameGoesThroughTheIntroToTheCharacter()
     {
         using var game = new Game();
+        game.Run("wait 0.2\nclick MenuInicio.Continue\nwait 0.2\n" + Game.ToMap + "\nclick MapaMenu.goBuildings\nwait 1.5"); // no oxygen: the level ends
+        Assert.Equal("True", game.Show("GameManager.continiu"));
+        Assert.Contains("scene 0", game.Run("click MenuMuerteOWin.titulos\nwait 0.1"));
         Assert.Contains("scene 9", game.Run("click MenuInicio.Play\nwait 0.1"));
         Assert.Contains("scene 1", game.Run("click MobimientoEsenas.escenaPerzonalizacion\nwait 0.1"));
         Assert.Equal("False", game.Show("GameManager.continiu"));
@@ -22,8 +25,9 @@ public class JobTests
     public void J2_ContinueRestoresTheSave()
     {
         using var first = new Game();
-        first.Run(Game.ToHouse + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot + "\n" + string.Format(Game.Plant, 3) + "\nwait 2\n" + Game.BackToDoor);
+        first.Run(Game.ToHouseAsAna + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot + "\n" + string.Format(Game.Plant, 3) + "\nwait 2\n" + Game.BackToDoor);
         first.Run(Game.ToMap);
+        float saved = JsonUtility.FromJson<DatosGuardadosJugador>(File.ReadAllText(Path.Combine(first.Folder, "DatosGuardadosJugador.json"))).time;
         using var game = new Game(first.Folder);
         game.Run("wait 0.2\nclick MenuInicio.Continue\nwait 0.2");
         Assert.Equal(2, Scene);
@@ -32,17 +36,19 @@ public class JobTests
         var pot = Game.Find<Macetas>();
         Assert.Equal((3, 1, 2), (pot.type, pot.planted, pot.weettime));
         Assert.InRange(pot.growntime, 230, 238);
-        Assert.False(GameManager.instance.tuto);
-        int saved = GameManager.instance.time;
+        var gm = GameManager.instance;
+        Assert.False(gm.tuto);
+        Assert.Equal(("Ana", 2, 1, 3, 2, 1, false), (gm.nombre, gm.ojos, gm.piel, gm.colorpelo, gm.tipopelo, gm.ropa, gm.pestañas));
+        Assert.Contains("sprite pelocorto3", game.Show("Skinchanger.impelocorto"));
         game.Run("wait 2.1");
-        Assert.InRange(GameManager.instance.time, saved + 2, saved + 3);
+        Assert.InRange(gm.time, saved + 2, saved + 3);
     }
 
     [Fact]
     public void J3_QuitEndsTheRunAndGoBackReturnsToTheTitle()
     {
         using var game = new Game();
-        game.Run("click MenuInicio.Play\nwait 0.1\nclick MobimientoEsenas.escenaPerzonalizacion\nwait 0.1");
+        game.Run(Game.ToCreator);
         Assert.Contains("scene 0", game.Run("click MenuInicio.GoBack\nwait 0.1"));
         game.Run("click MenuInicio.Quit");
         Assert.True(game.Host.Done);
@@ -52,8 +58,7 @@ public class JobTests
     public void J4_CreatingTheCharacterFillsThePreviewAndTheGameManager()
     {
         using var game = new Game();
-        game.Run("click MenuInicio.Play\nwait 0.1\nclick MobimientoEsenas.escenaPerzonalizacion\nwait 0.1");
-        game.Run("set MenuPersonalizacion.inputField Ana\nset MenuPersonalizacion.eyes 2\nset MenuPersonalizacion.skin 1\nset MenuPersonalizacion.hairColor 3\nclick MenuPersonalizacion.peloskin 2\nclick MenuPersonalizacion.ropaskin 1\nwait 0.1");
+        game.Run(Game.ToCreator + "\n" + Game.Ana + "\nwait 0.1");
         Assert.Contains("sprite ojos2", game.Show("MenuPersonalizacion.imojos"));
         Assert.Contains("sprite piel1", game.Show("MenuPersonalizacion.impiel"));
         Assert.Contains("sprite pelocorto3", game.Show("MenuPersonalizacion.impelocorto"));
@@ -67,14 +72,16 @@ public class JobTests
     public void J5_WalkingTheHouseMovesFlipsAndAnimatesTheChosenLook()
     {
         using var game = new Game();
-        game.Run("click MenuInicio.Play\nwait 0.1\nclick MobimientoEsenas.escenaPerzonalizacion\nwait 0.1\nset MenuPersonalizacion.eyes 2\nclick MenuPersonalizacion.peloskin 1\nset MenuPersonalizacion.hairColor 2\nclick MenuPersonalizacion.pasaralJuego\nwait 0.2");
+        game.Run(Game.ToHouseAsAna);
         game.Run("hold A\nwait 0.2");
         var player = Game.Find<Jugador>();
         Assert.True(player.transform.position.x < -0.5f);
         Assert.Equal(-5, player.transform.localScale.x);
         Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=2", game.Show("Jugador.eyes"));
-        Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=2", game.Show("Jugador.midhair"));
-        Assert.Equal("sprite pelomedio2", game.Show("Skinchanger.impelomedio").Split(") ")[1]);
+        Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=3", game.Show("Jugador.shorthair"));
+        Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=1", game.Show("Jugador.skin"));
+        Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=1", game.Show("Jugador.clothes"));
+        Assert.Equal("sprite pelocorto3", game.Show("Skinchanger.impelocorto").Split(") ")[1]);
         Assert.Equal(new Vector3(0.056f, 0.094f, -0.16f), Game.Find<Skinchanger>().imojos.transform.localPosition);
         game.Run("release A\nhold W\nwait 0.1");
         Assert.StartsWith("inactive", game.Show("Skinchanger.imojos"));
@@ -185,12 +192,13 @@ public class JobTests
     public void J13_TheSaveHoldsThePlayerClockLookAndPots()
     {
         using var game = new Game();
-        game.Run(Game.ToHouse + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot + "\n" + string.Format(Game.Plant, 0) + "\nwait 1.1\n" + Game.BackToDoor + "\n" + Game.ToMap);
+        game.Run(Game.ToHouseAsAna + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot + "\n" + string.Format(Game.Plant, 0) + "\nwait 1.1\n" + Game.BackToDoor + "\n" + Game.ToMap);
         var save = JsonUtility.FromJson<DatosGuardadosJugador>(File.ReadAllText(Path.Combine(game.Folder, "DatosGuardadosJugador.json")));
         Assert.Equal(0, save.plantas[0]);
         Assert.True(save.posicion.y < -1.9f);
         Assert.False(save.tuto);
         Assert.True(save.time >= 1);
+        Assert.Equal(("Ana", 2, 1, 3, 2, 1), (save.nombre, save.ojos, save.piel, save.colorpelo, save.tipopelo, save.ropa));
         var pot = Assert.Single(save.macetas);
         Assert.Equal((0, 1, 3, true, true), (pot.type, pot.planted, pot.weettime, pot.alive, pot.weet));
         Assert.InRange(pot.posicion.x, 3f, 3.2f);
@@ -287,12 +295,13 @@ public class JobTests
     {
         using var game = new Game();
         game.ToLevel();
-        var enemies = Object.FindObjectsOfType<Enemy>();
-        Assert.Contains(enemies, e => e.transform.position.x >= 22);
+        var placed = Object.FindObjectsOfType<Enemy>().Where(e => e.transform.position.x != 18);
+        Assert.All(placed, e => Assert.Contains(e.transform.position.x, new[] { 22f, 26f }));
+        var enemy = Object.FindObjectsOfType<Enemy>().Single(e => e.transform.position.x == 18);
         string log = game.Run("hold D\nwait 2.5\nrelease D");
         Assert.Contains("sound: bite", log);
-        Assert.Equal(-1.788575f, enemies[0].transform.localScale.x);
-        Assert.True(enemies[0].Animator.GetBool("Atackin"));
+        Assert.Equal(-1.788575f, enemy.transform.localScale.x);
+        Assert.True(enemy.Animator.GetBool("Atackin"));
         game.Run("hold D\nwait 0.9\nrelease D");
         var player = Game.Find<PlayerplatformLvl>();
         Assert.Equal(90, player.vida);
@@ -331,11 +340,11 @@ public class JobTests
     {
         using var game = new Game();
         game.ToLevel();
-        game.Run("hold A\nwait 1.6\nrelease A");
+        game.Run("hold D\nwait 1.2\nrelease D\nhold A\nwait 0.4\nrelease A\npress E\nhold A\nwait 2.2\nrelease A");
         Assert.StartsWith("active", game.Show("DoorPlatformLvl.LetraE"));
-        Game.Find<PlayerplatformLvl>().plantas[5] = 7;
         Assert.Contains("scene 3", game.Run("press E\nwait 0.1"));
-        Assert.Equal(7, GameManager.instance.plas[5]);
+        game.Run("click MapaMenu.goHome\nwait 0.2");
+        Assert.Equal(2, Game.Find<Jugador>().plantas[2]);
     }
 
     [Fact]
@@ -373,10 +382,12 @@ public class JobTests
         using var game = new Game();
         game.Run(Game.ToHouse);
         Assert.Equal("(1, 0.8, 0.6, 1)", game.Show("ControladorLuz.luzGlobal.color"));
-        game.Run(Game.Sleep);
+        game.Run(Game.Sleep + "\nwait 30");
         var c = Game.Find<ControladorLuz>().luzGlobal.color;
+        float evening = (GameManager.instance.time - 360) / 360f; // Day (1, 1, 1) towards Evening (1, 0.5, 0.3)
         Assert.Equal(1, c.r, 3);
-        Assert.InRange(c.g, 0.8f + 0.2f * 362 / 360 - 0.01f, 0.8f + 0.2f * 368 / 360);
+        Assert.Equal(1 - 0.5f * evening, c.g, 0.003);
+        Assert.Equal(1 - 0.7f * evening, c.b, 0.003);
     }
 
     [Fact]

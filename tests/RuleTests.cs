@@ -113,7 +113,7 @@ public class RuleTests
     public void ContinueWithNoSaveFileLeavesTheHouseAsBuilt()
     {
         using var game = new Game();
-        game.Run("wait 0.2\nclick MenuInicio.Continue\nwait 0.3");
+        game.Run("wait 0.2\nclick MenuInicio.Continue\nwait 1.5");
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Null(Game.Find<Macetas>());
         Assert.Equal(Vector3.zero, Game.Find<Jugador>().transform.position);
@@ -182,8 +182,9 @@ public class RuleTests
         using var game = new Game();
         game.ToLevel();
         game.Run("hold D\nwait 3.2\nrelease D");
+        int before = Object.FindObjectsOfType<Enemy>().Length;
         for (int i = 0; i < 4; i++) game.Run("press Mouse0\nwait 0.1");
-        Assert.Single(Object.FindObjectsOfType<Enemy>());
+        Assert.Equal(before - 1, Object.FindObjectsOfType<Enemy>().Length);
         var drop = Game.Find<DeteccionObjetos2DPlataformero>();
         Assert.Equal((4, 18f), (drop.type, drop.transform.position.x));
         Game.Find<PlayerplatformLvl>().vida = 0;
