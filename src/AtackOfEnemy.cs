@@ -43,7 +43,7 @@ public class AtackOfEnemy : MonoBehaviour
         {
             ply.getdamage(damage, transform.position);
             ply.dañado = true;
-            Debug.LogWarning("💥 Daño aplicado, esperando 1s");
+            Debug.LogWarning("💥 Daño aplicado, esperando " + attackCooldown + "s");
         }
         else
         {
@@ -51,7 +51,7 @@ public class AtackOfEnemy : MonoBehaviour
             
         }
 
-        yield return new WaitForSeconds(1f);
+        yield return new WaitForSeconds(attackCooldown);
 
         // Verificamos de nuevo por si el player fue destruido durante la espera
         if (ply != null)

@@ -18,7 +18,7 @@ public class Bed : DetectableObject2D
         {
             activarMenu();
         }
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyUp(KeyCode.Escape))
         {
             activarMenu();
         }

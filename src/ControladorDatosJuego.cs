@@ -40,7 +40,7 @@ public class ControladorDatosJuego : MonoBehaviour
     void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
 
-        ArchivoDeGuardado = Application.dataPath + "/DatosGuardadosJugador.json";
+        ArchivoDeGuardado = Application.persistentDataPath + "/DatosGuardadosJugador.json";
         jugador = FindObjectOfType<Jugador>();
         if (gameManager == null)
         {
@@ -128,7 +128,8 @@ public class ControladorDatosJuego : MonoBehaviour
             gameManager.ropa = datosjugador.ropa;
             gameManager.piel = datosjugador.piel;
             gameManager.pestañas = datosjugador.pestañas;
-            jugador.plantas = datosjugador.plantas;
+            if (jugador != null)
+                jugador.plantas = datosjugador.plantas;
 
             if (gameManager.skinchanger != null)
             {
@@ -154,6 +155,7 @@ public class ControladorDatosJuego : MonoBehaviour
 
             gameManager.getcontiniu();
             gameManager.timeactive = true;
+            gameManager.CancelInvoke("UpdateTime");
             gameManager.isTimeRunning = false;
 
             if (gameManager != null)

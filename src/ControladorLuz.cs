@@ -21,11 +21,13 @@ public class ControladorLuz : MonoBehaviour
             return;
         }
         duracionCiclo = tiempodia / lucespordia.Length;
-        ActualizarLuzPorTiempo();
+        if (manager != null)
+            ActualizarLuzPorTiempo();
     }
 
     void Update()
     {
+        if (duracionCiclo == 0) return; // Start no preparó el ciclo: faltan colores
         if(manager == null)
         {
             manager = FindAnyObjectByType<GameManager>(); if(manager == null)

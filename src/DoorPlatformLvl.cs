@@ -29,4 +29,9 @@ public class DoorPlatformLvl : MonoBehaviour
             LetraE.SetActive(false);
         }
     }
+
+    private void OnCollisionExit2D(Collision2D collision)
+    {
+        LetraE.SetActive(false);
+    }
 }

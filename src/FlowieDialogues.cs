@@ -24,7 +24,7 @@ public class FlowieDialogues : DetectableObject2D
     int lineaActual = 0;
     void Update()
     {
-        if (menuActive && Input.GetKeyDown(KeyCode.Escape))
+        if (menuActive && Input.GetKeyUp(KeyCode.Escape))
         {
             ToggleMenu();
         }

@@ -176,6 +176,7 @@ public class GameManager : MonoBehaviour
     public void pasarTiempo(int i)
     {
         CancelInvoke("UpdateTime"); // Detiene cualquier llamada anterior al UpdateTime
+        isTimeRunning = false;
         time = time + i;
         timeactive = true;
         TimeAdministrator();
@@ -260,7 +261,8 @@ public class GameManager : MonoBehaviour
 
     public void misionesActivacion(bool a)
     {
-        menuManager.misioncheckeractivation(a);
+        if (menuManager != null)
+            menuManager.misioncheckeractivation(a);
         tuto = a;
     }
 

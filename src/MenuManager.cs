@@ -34,7 +34,8 @@ public class MenuManager : MonoBehaviour
     }
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        // Escape solo pausa si ningún otro menú ha parado el juego; esos se cierran al soltarla
+        if (Input.GetKeyDown(KeyCode.Escape) && (menuActive || Time.timeScale != 0))
         {
             ToggleMenu();
         }

@@ -38,7 +38,7 @@ public class MenuPlantasInteraccion : MonoBehaviour
       if(menuActive==true)
         {
             //opcion para quitar el menu
-            if (Input.GetKeyDown(KeyCode.Escape))
+            if (Input.GetKeyUp(KeyCode.Escape))
             {
                 ToggleMenu();
             }

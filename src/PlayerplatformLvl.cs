@@ -9,7 +9,7 @@ public class PlayerplatformLvl : MonoBehaviour
     public float AtackRadius;
     public float speed = 5f;
     private Rigidbody2D rb;
-    private bool rigth;
+    private bool rigth = true;
     private bool left;
     private bool isGrounded;
     public bool dañado;

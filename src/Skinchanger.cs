@@ -63,7 +63,7 @@ public class Skinchanger : MonoBehaviour
         if (direccion == "derecha" || direccion == "izquierda")
         {
             imojos.SetActive(true);
-            impestañas.SetActive(true);
+            impestañas.SetActive(pestañas);
             // Cuerpo
             impiel.transform.localPosition = new Vector3(-0.019f, 0.026f, 0f);
             impiel.transform.localScale = new Vector3(0.19000001f, 0.16048239f, 0.18879174f);
@@ -130,7 +130,7 @@ public class Skinchanger : MonoBehaviour
         else if (direccion == "abajo")
         {
             imojos.SetActive(true);
-            impestañas.SetActive(true);
+            impestañas.SetActive(pestañas);
 
             // Cuerpo
             impiel.transform.localPosition = new Vector3(-0.019f, 0.026f, 0f);

@@ -14,7 +14,7 @@ public class TiempoPlataformas : MonoBehaviour
     {
         timeActive = true;
         manager = FindAnyObjectByType<GameManager>();
-        if (manager.oxigen/10 % 3600 <= 8)
+        if (manager.oxigen/10 / 3600 < 8)
         {
             timerest = manager.oxigen/10;
         }

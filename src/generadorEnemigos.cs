@@ -34,7 +34,7 @@ public class GeneradorEnemigos : MonoBehaviour
             List<GameObject> generados = new List<GameObject>();
 
             Vector2 referencia = new Vector2(Random.Range(minX, maxX), Random.Range(minY, maxY));
-            int cantidad = Random.Range(0, cantidadPorZona);
+            int cantidad = Random.Range(0, cantidadPorZona + 1);
 
             for (int i = 0; i < cantidad; i++)
             {

@@ -26,7 +26,7 @@ public sealed class Game : IDisposable
     public Game(string folder = null)
     {
         Folder = folder ?? Directory.CreateTempSubdirectory("juego").FullName;
-        Application.dataPath = Folder;
+        Application.persistentDataPath = Folder;
         UnityEngine.Random.InitState(3);
         Host = new Host(output);
         Host.Start();
@@ -47,8 +47,8 @@ public sealed class Game : IDisposable
         return line.Substring(line.IndexOf(" = ") + 3);
     }
 
-    /// <summary>A new game, the house left with that oxygen, then the first level.</summary>
-    public string ToLevel(int oxygen = 100)
+    /// <summary>A new game, the house left with that oxygen (8 hours by default), then the first level.</summary>
+    public string ToLevel(int oxygen = 288000)
     {
         Run(ToHouse);
         GameManager.instance.oxigen = oxygen; // as grown plants leave it

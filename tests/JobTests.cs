@@ -82,11 +82,13 @@ public class JobTests
         Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=1", game.Show("Jugador.skin"));
         Assert.Equal("Horizontal=-1 Vertical=0 Speed=1 Type=1", game.Show("Jugador.clothes"));
         Assert.Equal("sprite pelocorto3", game.Show("Skinchanger.impelocorto").Split(") ")[1]);
+        Assert.StartsWith("inactive", game.Show("Skinchanger.impestañas"));
         Assert.Equal(new Vector3(0.056f, 0.094f, -0.16f), Game.Find<Skinchanger>().imojos.transform.localPosition);
         game.Run("release A\nhold W\nwait 0.1");
         Assert.StartsWith("inactive", game.Show("Skinchanger.imojos"));
         game.Run("release W\nhold S\nwait 0.1");
         Assert.Equal(new Vector3(-0.0177f, 0.1111f, -0.16f), Game.Find<Skinchanger>().imojos.transform.localPosition);
+        Assert.StartsWith("inactive", game.Show("Skinchanger.impestañas"));
     }
 
     [Fact]
@@ -143,6 +145,10 @@ public class JobTests
         Assert.Equal((40, 5), (GameManager.instance.oxigen, GameManager.instance.inteligent));
         Assert.Equal("040", game.Show("MenuManager.oxigenint"));
         Assert.True(Game.Find<SkinPlanta>().typesPlants[4].activeSelf);
+        game.Run("press E\npress Escape");
+        Assert.StartsWith("inactive", game.Show("MenuPlantasInteraccion.menuUI"));
+        Assert.StartsWith("inactive", game.Show("MenuManager.menuUI"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -173,6 +179,7 @@ public class JobTests
         Assert.Equal(1, Time.timeScale);
         game.Run("press E\npress Escape");
         Assert.StartsWith("inactive", game.Show("FlowieDialogues.menuUI"));
+        Assert.StartsWith("inactive", game.Show("MenuManager.menuUI"));
     }
 
     [Fact]
@@ -217,7 +224,7 @@ public class JobTests
     public void J15_TheMapOpensEachLevelAndTakesTheLevelHome()
     {
         using var game = new Game();
-        game.Run(Game.ToHouse + "\n" + Game.ToMap);
+        Assert.DoesNotContain("Exception", game.Run(Game.ToHouse + "\n" + Game.ToMap));
         game.Run("click MapaMenu.Advice");
         Assert.StartsWith("active", game.Show("MapaMenu.Advertencia"));
         game.Run("click MapaMenu.Advice");
@@ -233,6 +240,9 @@ public class JobTests
         Assert.Contains("scene 2", game.Run("click MapaMenu.goHome\nwait 0.2"));
         Assert.InRange(GameManager.instance.time, saved + 2, saved + 3);
         Assert.Equal(2, Game.Find<Jugador>().plantas[2]);
+        int home = GameManager.instance.time;
+        game.Run("wait 3.1");
+        Assert.Equal(home + 3, GameManager.instance.time);
     }
 
     [Fact]

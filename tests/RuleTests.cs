@@ -56,8 +56,10 @@ public class RuleTests
         game.Run(Game.ToHouse + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot + "\n" + string.Format(Game.Plant, 4) + "\nwait 61");
         var pot = Game.Find<Macetas>();
         var gm = GameManager.instance;
+        int time = gm.time;
         gm.pasarTiempo(3600);
-        game.Run("wait 0.02");
+        game.Run("wait 1.1");
+        Assert.Equal(time + 3601, gm.time); // the clock runs on
         Assert.Equal((2, false), (pot.weettime, pot.weet));
         Assert.Equal("potPlantedDry", pot.GetComponent<SpriteRenderer>().sprite.name);
         game.Run("press E\nclick MenuPlantasInteraccion.mojar");
@@ -142,12 +144,15 @@ public class RuleTests
     }
 
     [Fact]
-    public void TimeLeftIsEightHoursWithOxygenPastNinety()
+    public void TimeLeftIsTheHomeOxygenOverTenUpToEightHours()
     {
         using var game = new Game();
-        game.ToLevel(oxygen: 100);
+        game.ToLevel(oxygen: 1000);
         game.Run("wait 1");
-        Assert.Equal(("59:59", ""), (game.Show("TiempoPlataformas.timerestint"), game.Show("TiempoPlataformas.warning")));
+        Assert.Equal(("01:39", ""), (game.Show("TiempoPlataformas.timerestint"), game.Show("TiempoPlataformas.warning")));
+        GameManager.instance.oxigen = 300000;
+        game.Run("click MenuPausa.regresar\nwait 0.1\nclick MapaMenu.goBuildings\nwait 1.1");
+        Assert.Equal(28799, Game.Find<TiempoPlataformas>().timerest);
     }
 
     [Fact]
@@ -196,7 +201,7 @@ public class RuleTests
     {
         using var game = new Game();
         game.ToLevel();
-        for (int i = 0; i < 30 && Object.FindObjectsOfType<Enemy>().Length < 2; i++)
+        for (int i = 0; i < 30 && Object.FindObjectsOfType<Enemy>().Length != 2; i++)
             game.Run("click MenuPausa.regresar\nwait 0.1\nclick MapaMenu.goBuildings\nwait 0.1");
         var enemies = Object.FindObjectsOfType<Enemy>();
         Enemy first = enemies.Single(e => e.transform.position.x == 18), last = enemies.Single(e => e != first);

@@ -46,7 +46,7 @@ namespace UnityEngine
             objects.Clear(); toDestroy.Clear(); routines.Clear(); invokes.Clear();
             SceneManager.Clear();
             Input.held.Clear(); Input.Step();
-            Physics2D.triggers.Clear();
+            Physics2D.contacts.Clear();
             pendingScene = null; physicsTime = 0; frameCount = 0; QuitRequested = false;
             Time.timeScale = 1; Time.now = 0; Time.deltaTime = 0;
         }
@@ -353,7 +353,7 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>The folder the host sets; by default the current directory.</summary>
-        public static string dataPath { get; set; } = Environment.CurrentDirectory;
+        public static string persistentDataPath { get; set; } = Environment.CurrentDirectory;
         public static void Quit() => EngineHost.QuitRequested = true;
     }
 

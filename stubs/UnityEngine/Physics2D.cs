@@ -69,7 +69,7 @@ namespace UnityEngine
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
         public static float gravity = -9.81f;
-        internal static HashSet<(Collider2D, Collider2D)> triggers = new HashSet<(Collider2D, Collider2D)>();
+        internal static HashSet<(Collider2D, Collider2D, bool trigger)> contacts = new HashSet<(Collider2D, Collider2D, bool)>();
 
         static List<Collider2D> Colliders() => EngineHost.Live<Collider2D>().ToList();
 
@@ -139,7 +139,7 @@ namespace UnityEngine
                         }
                     }
             }
-            var touching = new HashSet<(Collider2D, Collider2D)>();
+            var touching = new HashSet<(Collider2D, Collider2D, bool)>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
@@ -150,18 +150,25 @@ namespace UnityEngine
                     if (a.isTrigger || b.isTrigger)
                     {
                         if (x <= 0 || y <= 0) continue;
-                        touching.Add((a, b));
-                        if (!triggers.Contains((a, b))) Both(a, b, "OnTriggerEnter2D");
+                        touching.Add((a, b, true));
+                        if (!contacts.Contains((a, b, true))) Both(a, b, "OnTriggerEnter2D");
                         Both(a, b, "OnTriggerStay2D");
                     }
                     else if (x > -0.01f && y > -0.01f)
                     {
+                        touching.Add((a, b, false));
                         Send(a, "OnCollisionStay2D", new Collision2D { collider = b });
                         Send(b, "OnCollisionStay2D", new Collision2D { collider = a });
                     }
                 }
-            foreach (var (a, b) in triggers.Where(p => !touching.Contains(p)).ToList()) Both(a, b, "OnTriggerExit2D");
-            triggers = touching;
+            foreach (var (a, b, trigger) in contacts.Where(p => !touching.Contains(p)).ToList())
+                if (trigger) Both(a, b, "OnTriggerExit2D");
+                else
+                {
+                    Send(a, "OnCollisionExit2D", new Collision2D { collider = b });
+                    Send(b, "OnCollisionExit2D", new Collision2D { collider = a });
+                }
+            contacts = touching;
         }
 
         static void Both(Collider2D a, Collider2D b, string message) { Send(a, message, b); Send(b, message, a); }
