@@ -147,10 +147,10 @@ public class ControladorDatosJuego : MonoBehaviour
             gameManager.time = (int)datosjugador.time;
             gameManager.timeactive = true;
 
-            MenuManager menet = FindObjectOfType<MenuManager>();
-            if (menet != null)
+            MenuManager menuManager = FindObjectOfType<MenuManager>();
+            if (menuManager != null)
             {
-                menet.gettime(gameManager.time);
+                menuManager.gettime(gameManager.time);
             }
 
             gameManager.getcontiniu();
@@ -168,8 +168,8 @@ public class ControladorDatosJuego : MonoBehaviour
                 Debug.LogError("❌ gameManager es null al intentar iniciar tiempo tras cargar datos");
             }
 
-            if (menet != null)
-                menet.menuUI.SetActive(false);
+            if (menuManager != null)
+                menuManager.menuUI.SetActive(false);
             Time.timeScale = 1;
 
 

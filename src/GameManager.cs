@@ -173,17 +173,17 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void pasarTiempo(int i)
+    public void pasarTiempo(int segundos)
     {
         CancelInvoke("UpdateTime"); // Detiene cualquier llamada anterior al UpdateTime
         isTimeRunning = false;
-        time = time + i;
+        time = time + segundos;
         timeactive = true;
         TimeAdministrator();
 
-        for (int e = 0; e < macetas.Count; e++)
+        for (int i = 0; i < macetas.Count; i++)
         {
-            macetas[e].pasarTiempoPropio(i);
+            macetas[i].pasarTiempoPropio(segundos);
         }
         int currentHour = time / 3600;
         if (currentHour > lastHourChecked)
@@ -192,9 +192,9 @@ public class GameManager : MonoBehaviour
             Debug.Log("oxigeno reseteado"); // se resetea el oxigeno cada hora para evitar acumulacion desmesurada
 
             {
-                foreach (Macetas macetaaa in macetas)
+                foreach (Macetas maceta in macetas)
                 {
-                    oxigen = macetaaa.oxigen + (oxigen);
+                    oxigen = maceta.oxigen + (oxigen);
                     Debug.Log("oxigeno agregad0:");
                 }
             }
@@ -203,13 +203,13 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void getoxigen(int i)
+    public void getoxigen(int cantidad)
     {
-        oxigen = oxigen + i;
+        oxigen = oxigen + cantidad;
     }
-    public void getInteligent(int i)
+    public void getInteligent(int cantidad)
     {
-        inteligent = inteligent + i;
+        inteligent = inteligent + cantidad;
     }
 
     //skins 
@@ -237,13 +237,13 @@ public class GameManager : MonoBehaviour
     {
         ojos = ojitos;
     }
-    public void getropa(int a)
+    public void getropa(int ropa)
     {
-        ropa = a;
+        this.ropa = ropa;
     }
-    public void getlashes(bool a)
+    public void getlashes(bool pestañas)
     {
-        pestañas = a;
+        this.pestañas = pestañas;
     }
     //fin skins
 
@@ -259,11 +259,11 @@ public class GameManager : MonoBehaviour
         this.nombre = nombre;
     }
 
-    public void misionesActivacion(bool a)
+    public void misionesActivacion(bool activar)
     {
         if (menuManager != null)
-            menuManager.misioncheckeractivation(a);
-        tuto = a;
+            menuManager.misioncheckeractivation(activar);
+        tuto = activar;
     }
 
     public List<Macetas> macetas;

@@ -124,13 +124,13 @@ public class Macetas : DetectableObject2D
         inteligent = plantstypes[type][1];
         oxigen = plantstypes[type][2];
     }
-    public void plant(int types) {
+    public void plant(int type) {
         Debug.Log($"🌱 Se llamó a plant() en: {gameObject.name} | InstanceID: {gameObject.GetInstanceID()}");
         owntimepass = true;
-        type = types;
-        growntime = plantstypes[types][0];
-        inteligent= plantstypes[types][1];
-        oxigen= plantstypes[types][2];
+        this.type = type;
+        growntime = plantstypes[type][0];
+        inteligent= plantstypes[type][1];
+        oxigen= plantstypes[type][2];
         alive = true;
         sended = false;
         started = false;
@@ -167,13 +167,13 @@ public class Macetas : DetectableObject2D
         skinplanta.HidePlant();
     }
 
-    internal void pasarTiempoPropio(int i)
+    internal void pasarTiempoPropio(int segundos)
     {
         if (owntimepass && alive)
         {
-            owntime += i;
+            owntime += segundos;
             if(growntime>=0)
-            growntime -= i;
+            growntime -= segundos;
         }
     }
     public void timepass() {

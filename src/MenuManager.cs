@@ -53,14 +53,14 @@ public class MenuManager : MonoBehaviour
     {
         oxigenint.text = (oxigen).ToString("000");
     }
-    public void misioncheckeractivation(bool a) {
-        misionchecker.SetActive(a);
-        misioncheckertest.SetActive(a);
+    public void misioncheckeractivation(bool activar) {
+        misionchecker.SetActive(activar);
+        misioncheckertest.SetActive(activar);
     }
 
-    public void misions(string a) {
+    public void misions(string mision) {
         StartCoroutine(MisionCompleat());
-        misionesList.text = a;
+        misionesList.text = mision;
     }
 
     IEnumerator MisionCompleat() {

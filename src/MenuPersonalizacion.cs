@@ -70,17 +70,17 @@ public class MenuPersonalizacion : MonoBehaviour
         GameManager.instance.setNombre(nombre);
     }
 
-    public void ropaskin(int i)
+    public void ropaskin(int valor)
     {
-        ropa = i;
-        rop(i);
+        ropa = valor;
+        rop(valor);
     }
 
 
-    public void peloskin(int i)
+    public void peloskin(int valor)
     {
-        tipopelo = i;
-        gettipopelo(i);
+        tipopelo = valor;
+        gettipopelo(valor);
     }
 
     void getojos(float valor)
@@ -131,11 +131,11 @@ public class MenuPersonalizacion : MonoBehaviour
             impelocorto.sprite = sppelocorto[colorpelo];
         }
     }
-    void lashes(bool a)
+    void lashes(bool valor)
     {
-        pestañas = a;
+        pestañas = valor;
         impestañas.gameObject.SetActive(pestañas);
-        gameManager.getlashes(a);
+        gameManager.getlashes(valor);
     }
     
 

@@ -17,7 +17,7 @@ public class MisionChecker : MonoBehaviour
     public bool[] ck = new bool[4];
 
     //el bool especial para la missionPlant
-    bool a;
+    bool plantaHecha;
 
     //donde estan todas las misiones
     public List<string> misiones = new List<string>() { "Move yourselve with ASDW.", "Put a flowerpot", "Plant any plant in the list.", "All tutorial missions completed!", "" };
@@ -32,7 +32,7 @@ public class MisionChecker : MonoBehaviour
     void Awake()
     {
         manager = FindAnyObjectByType<GameManager>();
-        a = false;
+        plantaHecha = false;
     }
     //el cambios de booleanos, el checker pero mas chulo
     void Update()
@@ -49,13 +49,13 @@ public class MisionChecker : MonoBehaviour
             ck[3] = true;
         }
 
-        // The flag a lets the planting step fire only once; after that checker takes its final
-        // branch.
-        if(ck[1]==true && (menuInteraccion.firstplant == true && a==false))
+        // The flag plantaHecha lets the planting step fire only once; after that checker takes its
+        // final branch.
+        if(ck[1]==true && (menuInteraccion.firstplant == true && plantaHecha==false))
         {
             ck[2] = true;
             ck[3] = true;
-            a = true;
+            plantaHecha = true;
         }
 
         checker();
@@ -80,7 +80,7 @@ public class MisionChecker : MonoBehaviour
             menuManager.misions(misiones[2]);
         }
         //si se a acabado activa la variable para eliminar misiones
-        else if(misiones[3] != "" && a == true)
+        else if(misiones[3] != "" && plantaHecha == true)
         {
             // After planting, this repeats every frame and turns missions off through GameManager.
             menuManager.misions(misiones[3]);

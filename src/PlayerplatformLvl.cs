@@ -9,7 +9,7 @@ public class PlayerplatformLvl : MonoBehaviour
     public float AtackRadius;
     public float speed = 5f;
     private Rigidbody2D rb;
-    private bool rigth = true;
+    private bool right = true;
     private bool left;
     private bool isGrounded;
     public bool dañado;
@@ -50,7 +50,7 @@ public class PlayerplatformLvl : MonoBehaviour
                 }
             }
         }
-        if (rigth)
+        if (right)
         {
             RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.right, AtackRadius, EnemyLayer);
             Debug.Log("se envio el rayo");
@@ -77,16 +77,16 @@ public class PlayerplatformLvl : MonoBehaviour
         {
             transform.localScale = new Vector3(-4f, 4, 2);
             left = true;
-            rigth = false;
+            right = false;
         }
         else if (move> 0)
         {
             transform.localScale = new Vector3(4f, 4, 2);
             left = false;
-            rigth = true;
+            right = true;
         }
-        Vector3 currentScale = transform.localPosition;
-        transform.localPosition = new Vector3(move + currentScale.x, currentScale.y, currentScale.z);
+        Vector3 currentPosition = transform.localPosition;
+        transform.localPosition = new Vector3(move + currentPosition.x, currentPosition.y, currentPosition.z);
 
         // Verificar si está en el suelo con Raycast
         RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.down, groundCheckRadius, groundLayer);

@@ -7,14 +7,14 @@ public class SkinPlanta : MonoBehaviour
     public Sprite[] spritesMacetaSinPlanta;
     public GameObject[] typesPlants;
     public Macetas Maceta;
-    public void cargarSkin(int p, int m)
+    public void cargarSkin(int plantada, int seca)
     {
-        if (p == 0)
+        if (plantada == 0)
         {
-            Maceta.GetComponent<SpriteRenderer>().sprite = spritesMacetaSinPlanta[m];
-        }else if (p == 1)
+            Maceta.GetComponent<SpriteRenderer>().sprite = spritesMacetaSinPlanta[seca];
+        }else if (plantada == 1)
         {
-            Maceta.GetComponent<SpriteRenderer>().sprite = spritesMacetaPlantada[m];
+            Maceta.GetComponent<SpriteRenderer>().sprite = spritesMacetaPlantada[seca];
         }
     }
     public void cargarPlantaCrecida(int type)

@@ -165,14 +165,14 @@ public class Skinchanger : MonoBehaviour
         }
     }
 
-    public void getdatos(int tp, int cp, int o, int r, int p, bool pes)
+    public void getdatos(int tipopelo, int colorpelo, int ojos, int ropa, int piel, bool pestañas)
     {
-        tipopelo = tp;
-        colorpelo = cp;
-        ojos = o;
-        ropa = r;
-        piel = p;
-        pestañas = pes;
+        this.tipopelo = tipopelo;
+        this.colorpelo = colorpelo;
+        this.ojos = ojos;
+        this.ropa = ropa;
+        this.piel = piel;
+        this.pestañas = pestañas;
     }
 
     public void cargarSkin()

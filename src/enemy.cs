@@ -45,15 +45,15 @@ public class Enemy : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.right, LineaVision, Personaje);
-        RaycastHit2D hit2 = Physics2D.Raycast(transform.position, Vector2.left, LineaVision, Personaje);
+        RaycastHit2D hitDerecha = Physics2D.Raycast(transform.position, Vector2.right, LineaVision, Personaje);
+        RaycastHit2D hitIzquierda = Physics2D.Raycast(transform.position, Vector2.left, LineaVision, Personaje);
 
-        if (hit && atackactive == false)
+        if (hitDerecha && atackactive == false)
         {
             transform.localScale = new Vector3(x, y, z);
             StartCoroutine(Attack());
         }
-        if (hit2 && atackactive == false)
+        if (hitIzquierda && atackactive == false)
         {
             transform.localScale = new Vector3(-x, y, z);
             StartCoroutine(Attack());
@@ -82,10 +82,10 @@ public class Enemy : MonoBehaviour
         Animator.SetBool("Atackin", false);
     }
 
-    public void TakeDamage(int i)
+    public void TakeDamage(int daño)
     {
         Debug.Log("se daño recibido");
-        vida -= i;
+        vida -= daño;
     }
 
     
