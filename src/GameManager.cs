@@ -194,7 +194,7 @@ public class GameManager : MonoBehaviour
             {
                 foreach (Macetas maceta in macetas)
                 {
-                    oxigen = maceta.oxigen + (oxigen);
+                    oxigen = maceta.oxigen + oxigen;
                     Debug.Log("oxigeno agregad0:");
                 }
             }

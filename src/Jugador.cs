@@ -26,7 +26,7 @@ public class Jugador : MonoBehaviour
         manager = FindAnyObjectByType<GameManager>();
         if (manager != null)
         {
-            if ((manager.plas != null && !manager.plarformlvl))
+            if (manager.plas != null && !manager.plarformlvl)
             {
                 manager.plas = plantas;
             }

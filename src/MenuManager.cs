@@ -51,7 +51,7 @@ public class MenuManager : MonoBehaviour
     }
     public void getOxi(float oxigen)
     {
-        oxigenint.text = (oxigen).ToString("000");
+        oxigenint.text = oxigen.ToString("000");
     }
     public void misioncheckeractivation(bool activar) {
         misionchecker.SetActive(activar);

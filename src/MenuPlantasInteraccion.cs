@@ -83,7 +83,7 @@ public class MenuPlantasInteraccion : MonoBehaviour
     {
         //activar el menu
         menuActive = !menuActive;
-        menuUI.gameObject.SetActive(menuActive);
+        menuUI.SetActive(menuActive);
         //parar el juego
         if (menuActive)
             Time.timeScale = 0f; 

@@ -148,7 +148,6 @@ public class PlayerplatformLvl : MonoBehaviour
     }
     public void ObtinePlants(int newPlants, int type)
     {
-        int plant = plantas[type];
         plantas[type] += newPlants;
         gm.plas = plantas;
         Debug.Log("plantas nuevas guardadas");
