@@ -10,7 +10,7 @@ public class JobTests
     static int Scene => SceneManager.GetActiveScene().buildIndex;
 
     [Fact]
-    public void J1_NewGameGoesThroughTheIntroToTheCharacter()
+    public void NewGameGoesThroughTheIntroToTheCharacter()
     {
         using var game = new Game();
         game.Run("wait 0.2\nclick MenuInicio.Continue\nwait 0.2\n" + Game.ToMap + "\nclick MapaMenu.goBuildings\nwait 1.5"); // no oxygen: the level ends
@@ -22,7 +22,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_ContinueRestoresTheSave()
+    public void ContinueRestoresTheSave()
     {
         using var first = new Game();
         first.Run(Game.ToHouseAsAna + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot + "\n" + string.Format(Game.Plant, 3) + "\nwait 2\n" + Game.BackToDoor);
@@ -45,7 +45,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_QuitEndsTheRunAndGoBackReturnsToTheTitle()
+    public void QuitEndsTheRunAndGoBackReturnsToTheTitle()
     {
         using var game = new Game();
         game.Run(Game.ToCreator);
@@ -55,7 +55,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_CreatingTheCharacterFillsThePreviewAndTheGameManager()
+    public void CreatingTheCharacterFillsThePreviewAndTheGameManager()
     {
         using var game = new Game();
         game.Run(Game.ToCreator + "\n" + Game.Ana + "\nwait 0.1");
@@ -69,7 +69,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_WalkingTheHouseMovesFlipsAndAnimatesTheChosenLook()
+    public void WalkingTheHouseMovesFlipsAndAnimatesTheChosenLook()
     {
         using var game = new Game();
         game.Run(Game.ToHouseAsAna);
@@ -92,7 +92,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_TheClockAndHudCount()
+    public void TheClockAndHudCount()
     {
         using var game = new Game();
         game.Run(Game.ToHouse + "\nwait 3");
@@ -102,7 +102,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_EscapePausesTheHouseAndTheClock()
+    public void EscapePausesTheHouseAndTheClock()
     {
         using var game = new Game();
         game.Run(Game.ToHouse + "\nwait 1.1\npress Escape");
@@ -117,7 +117,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_AFreeSideShowsGreenAndReturnPlacesThePot()
+    public void AFreeSideShowsGreenAndReturnPlacesThePot()
     {
         using var game = new Game();
         game.Run(Game.ToHouse + "\npress Q\npress D");
@@ -129,7 +129,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_PlantingSpendsASeedAndTheGrownPlantGivesItsOxygen()
+    public void PlantingSpendsASeedAndTheGrownPlantGivesItsOxygen()
     {
         using var game = new Game();
         game.Run(Game.ToHouse + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot + "\nclick MenuPlantasInteraccion.OpcionSeleccionada 4\nwait 0.1");
@@ -152,7 +152,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_TheTutorialFollowsMovingPlacingAndPlanting()
+    public void TheTutorialFollowsMovingPlacingAndPlanting()
     {
         using var game = new Game();
         game.Run(Game.ToHouse + "\npress A");
@@ -166,7 +166,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_FlowieTalksThroughElevenLines()
+    public void FlowieTalksThroughElevenLines()
     {
         using var game = new Game();
         game.Run(Game.ToHouse + "\nhold W\nwait 0.5\nrelease W\npress E");
@@ -183,7 +183,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_SleepingInANewGameMovesTheClockOnAndLoadsTheSave()
+    public void SleepingInANewGameMovesTheClockOnAndLoadsTheSave()
     {
         using var game = new Game();
         game.Run(Game.ToHouse + "\nwait 2");
@@ -196,7 +196,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_TheSaveHoldsThePlayerClockLookAndPots()
+    public void TheSaveHoldsThePlayerClockLookAndPots()
     {
         using var game = new Game();
         game.Run(Game.ToHouseAsAna + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot + "\n" + string.Format(Game.Plant, 0) + "\nwait 1.1\n" + Game.BackToDoor + "\n" + Game.ToMap);
@@ -213,7 +213,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_TheDoorSavesAndOpensTheMap()
+    public void TheDoorSavesAndOpensTheMap()
     {
         using var game = new Game();
         Assert.Contains("scene 3", game.Run(Game.ToHouse + "\n" + Game.ToMap));
@@ -221,7 +221,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_TheMapOpensEachLevelAndTakesTheLevelHome()
+    public void TheMapOpensEachLevelAndTakesTheLevelHome()
     {
         using var game = new Game();
         Assert.DoesNotContain("Exception", game.Run(Game.ToHouse + "\n" + Game.ToMap));
@@ -246,7 +246,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_RunJumpAndSwing()
+    public void RunJumpAndSwing()
     {
         using var game = new Game();
         game.ToLevel();
@@ -270,7 +270,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_TheOxygenTimerCountsAndEndsTheLevel()
+    public void TheOxygenTimerCountsAndEndsTheLevel()
     {
         using var game = new Game();
         game.ToLevel(oxygen: 80);
@@ -284,7 +284,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_SeedsAreScatteredAndPickedUp()
+    public void SeedsAreScatteredAndPickedUp()
     {
         using var game = new Game();
         game.ToLevel();
@@ -301,7 +301,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_AnEnemyThatSeesThePlayerAttacks()
+    public void AnEnemyThatSeesThePlayerAttacks()
     {
         using var game = new Game();
         game.ToLevel();
@@ -320,7 +320,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J20_ATreeGivesItsSeed()
+    public void ATreeGivesItsSeed()
     {
         using var game = new Game();
         game.ToLevel();
@@ -335,7 +335,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J21_TheStairsFlipThePlatforms()
+    public void TheStairsFlipThePlatforms()
     {
         using var game = new Game();
         game.ToLevel();
@@ -346,7 +346,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J22_TheDoorTakesTheStockBackToTheMap()
+    public void TheDoorTakesTheStockBackToTheMap()
     {
         using var game = new Game();
         game.ToLevel();
@@ -358,7 +358,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J23_TheLevelPausesOnReleaseAndGoesBack()
+    public void TheLevelPausesOnReleaseAndGoesBack()
     {
         using var game = new Game();
         game.ToLevel();
@@ -375,7 +375,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J24_TheEndScreenGoesBackToTheTitle()
+    public void TheEndScreenGoesBackToTheTitle()
     {
         using var game = new Game();
         game.Run("load 8");
@@ -387,7 +387,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J25_TheLightFollowsTheClock()
+    public void TheLightFollowsTheClock()
     {
         using var game = new Game();
         game.Run(Game.ToHouse);
@@ -401,7 +401,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J26_PotsPlayTheirSounds()
+    public void PotsPlayTheirSounds()
     {
         using var game = new Game();
         game.Run(Game.ToHouse + "\n" + Game.PlacePotRight + "\n" + Game.OpenPot);
@@ -411,7 +411,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J27_TheCameraFollowsThePlayer()
+    public void TheCameraFollowsThePlayer()
     {
         using var game = new Game();
         game.ToLevel();
@@ -425,7 +425,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J28_TheDropdownSampleNeedsASelection()
+    public void TheDropdownSampleNeedsASelection()
     {
         using var game = new Game();
         game.Run("load DropdownSample\nclick DropdownSample.OnButtonClick");
